@@ -11,7 +11,7 @@ public class PlayerControl : MonoBehaviour {
 	private Rigidbody rb;
 	private GameObject Thruster;
 	private ParticleSystem ps;
-	private ParticleSystem ps2;
+	private ParticleSystem thrusterPs;
 	private float lift;
 	private int wait;
 	private int isAlive = 1;
@@ -21,7 +21,7 @@ public class PlayerControl : MonoBehaviour {
 		Thruster = GameObject.Find ("Thruster");
 		rb = GetComponent<Rigidbody> ();
 		ps = GetComponent<ParticleSystem> ();
-		ps2 = Thruster.GetComponent<ParticleSystem> ();
+		thrusterPs = Thruster.GetComponent<ParticleSystem> ();
 
 		// we always need to rotate forward a bit to looking like flying
 		rb.AddRelativeForce(Vector3.forward * 1000f);
@@ -69,7 +69,7 @@ public class PlayerControl : MonoBehaviour {
 
 		// Thruster puffs stop after a crash even if Jump is still held, because isAlive is 0.
 		if ((isAlive != 0) && (Jump != 0)) {
-			ps2.Emit(10);
+			thrusterPs.Emit(10);
 		}
 
 		// reduce spinning out too slowly
