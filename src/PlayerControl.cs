@@ -125,8 +125,8 @@ public class PlayerControl : MonoBehaviour {
 		ps.Emit (50);
 		// The burst uses speed 20; later emission particles use 2.
 		ps.startSpeed = 2f;
-		var ShootingPs = ps.emission;
-		ShootingPs.enabled = true;
+		var emission = ps.emission;
+		emission.enabled = true;
 	}
 
 	// because it's my script, and I want a bit of extra realism
